@@ -1,0 +1,17 @@
+#pragma warning disable
+using Xamarin.Forms.Xaml;
+
+namespace InstaShare.Styles
+{
+    [Xamarin.Forms.Xaml.XamlFilePathAttribute("Styles\\XxhdpiDevicesStyle.xaml")]
+    [Xamarin.Forms.Xaml.XamlCompilationAttribute(Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
+    public partial class XxhdpiDevicesStyle : global::Xamarin.Forms.ResourceDictionary
+    {
+        public static XxhdpiDevicesStyle SharedInstance { get; } = new XxhdpiDevicesStyle();
+        
+        private void __InitComponentRuntime()
+        {
+            global::Xamarin.Forms.Xaml.Extensions.LoadFromXaml(this, typeof(global::InstaShare.Styles.XxhdpiDevicesStyle));
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace InstaShare.Styles
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class XxxhdpiDevicesStyle : ResourceDictionary
+    {
+        public XxxhdpiDevicesStyle()
+        {
+			InitializeComponent();
+        }
+    }
+}

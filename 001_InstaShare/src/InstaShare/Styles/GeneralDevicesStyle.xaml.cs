@@ -1,0 +1,13 @@
+using Xamarin.Forms.Xaml;
+
+namespace InstaShare.Styles
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class GeneralDevicesStyle : Xamarin.Forms.ResourceDictionary
+    {
+        public GeneralDevicesStyle()
+        {
+            InitializeComponent();
+        }
+    }
+}

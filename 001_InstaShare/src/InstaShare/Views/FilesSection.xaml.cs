@@ -1,0 +1,84 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using InstaShare.Services;
+using InstaShare.Utility;
+using InstaShare.ViewModels;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace InstaShare.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class FilesSection : ContentView
+    {
+        private List<Label> tabHeaders = new List<Label>();
+        private List<VisualElement> tabContents = new List<VisualElement>();
+        int selectionIndex = 0;
+
+        WifiDirectMenuButtonViewModel wifiDirectMenuButtonViewModel;
+        public static FilesSection fileSection;
+        IMediaService _mediaService;
+        FilesSectionViewModel videoModel;
+
+        InstaShare.Models.Global v_global;
+
+        public FilesSection()
+        {
+      
+            InitializeComponent();
+
+            tabHeaders.Add(InfoTab);
+            tabHeaders.Add(CastTab);
+            tabHeaders.Add(NewsTab);
+
+            tabContents.Add(InfoContent);
+            tabContents.Add(CastContent);
+            tabContents.Add(NewsContent);
+
+            fileSection = this;
+
+            v_global = InstaShare.Models.Global.getInstance();
+     
+        }
+
+        public async Task ShowSelection(int newTab)
+        {
+   
+            if (newTab == selectionIndex) return;
+
+            var newHeader = tabHeaders[newTab];
+
+            var headerStyle = (Style)Xamarin.Forms.Application.Current.Resources["FileSectionHeaderTabLabel"];
+            var selectedHeaderStyle = (Style)Xamarin.Forms.Application.Current.Resources["FileSectionHeaderSelectedTabLabel"];
+
+            // hide current tab header
+            tabHeaders[selectionIndex].Style = headerStyle;
+            newHeader.Style = selectedHeaderStyle;
+
+            // switch tab content visibility
+            await tabContents[selectionIndex].FadeTo(0, 250);
+            tabContents[selectionIndex].IsVisible = false;
+            tabContents[newTab].IsVisible = true;
+            tabContents[newTab].FadeTo(1, 250);
+
+            selectionIndex = newTab;
+        }
+
+        async void TapGestureRecognizer_Tapped(object sender, EventArgs e)
+        {
+
+            var header = (Label)sender;
+            var tappedTabHeaderIndex = tabHeaders.IndexOf(header);
+
+            await ShowSelection(tappedTabHeaderIndex);
+
+
+        }
+
+        async void SelectedItems_Clicked(object sender,EventArgs e)
+        {
+            await Rg.Plugins.Popup.Services.PopupNavigation.PushAsync((Rg.Plugins.Popup.Pages.PopupPage)v_global.selectedItemPopupPage);
+        }
+    }
+}
