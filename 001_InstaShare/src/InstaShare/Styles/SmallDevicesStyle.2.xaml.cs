@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 namespace InstaShare.Styles
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SmallDevicesStyle : ResourceDictionary
     {
         private void InitializeComponent()

@@ -6,6 +6,8 @@ namespace InstaShare.Styles
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SmallDevicesStyle : ResourceDictionary
     {
+        public static SmallDevicesStyle SharedInstance { get; } = new SmallDevicesStyle();
+
         public SmallDevicesStyle()
         {
             InitializeComponent();

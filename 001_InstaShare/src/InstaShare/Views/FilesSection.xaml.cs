@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using InstaShare.Services;
-using InstaShare.Utility;
 using InstaShare.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

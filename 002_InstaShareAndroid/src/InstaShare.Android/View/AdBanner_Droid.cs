@@ -4,6 +4,8 @@ using InstaShare.Views;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(AdBanner), typeof(InstaShare.Droid.Service.AdBanner_Droid))]
+
 namespace InstaShare.Droid.Service
 {
     class AdBanner_Droid : ViewRenderer
@@ -22,22 +24,22 @@ namespace InstaShare.Droid.Service
                 AdView adView = new AdView(Context);
                 switch ((Element as AdBanner).Size)
                 {
-                    case AdBanner.Sizes.BANNER:
+                    case AdBanner.Sizes.Standardbanner:
                         adView.AdSize = AdSize.Banner;
                         break;
-                    case AdBanner.Sizes.LARGEBANNER:
+                    case AdBanner.Sizes.LargeBanner:
                         adView.AdSize = AdSize.LargeBanner;
                         break;
-                    case AdBanner.Sizes.MEDIUMRECTANGLE:
+                    case AdBanner.Sizes.MediumRectangle:
                         adView.AdSize = AdSize.MediumRectangle;
                         break;
-                    case AdBanner.Sizes.FULLBANNER:
+                    case AdBanner.Sizes.FullBanner:
                         adView.AdSize = AdSize.FullBanner;
                         break;
-                    case AdBanner.Sizes.LEADERBOARD:
+                    case AdBanner.Sizes.Leaderboard:
                         adView.AdSize = AdSize.Leaderboard;
                         break;
-                    case AdBanner.Sizes.SMARTBANNER:
+                    case AdBanner.Sizes.SmartBannerPortrait:
                         adView.AdSize = AdSize.SmartBanner;
                         break;
                     default:

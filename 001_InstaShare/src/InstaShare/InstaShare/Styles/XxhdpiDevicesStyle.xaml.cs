@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 namespace InstaShare.Styles
 {
     [Xamarin.Forms.Xaml.XamlFilePathAttribute("Styles\\XxhdpiDevicesStyle.xaml")]
-    [Xamarin.Forms.Xaml.XamlCompilationAttribute(Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
     public partial class XxhdpiDevicesStyle : global::Xamarin.Forms.ResourceDictionary
     {
         public static XxhdpiDevicesStyle SharedInstance { get; } = new XxhdpiDevicesStyle();

@@ -6,6 +6,8 @@ namespace InstaShare.Styles
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class XxxhdpiDevicesStyle : ResourceDictionary
     {
+        public static XxxhdpiDevicesStyle SharedInstance { get; } = new XxxhdpiDevicesStyle();
+
         public XxxhdpiDevicesStyle()
         {
 			InitializeComponent();

@@ -4,7 +4,6 @@ using System.Windows.Input;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 
-using InstaShare.Constants;
 using InstaShare.Models;
 
 namespace InstaShare.ViewModels

@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using Xamarin.Forms;
 
 
-using InstaShare.Constants;
 using InstaShare.Models;
 using InstaShare.Services;
 

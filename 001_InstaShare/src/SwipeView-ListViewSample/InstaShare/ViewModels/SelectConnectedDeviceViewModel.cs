@@ -1,6 +1,5 @@
 using System;
 using System.Collections.ObjectModel;
-using InstaShare.Constants;
 using InstaShare.Models;
 using InstaShare.Services;
 

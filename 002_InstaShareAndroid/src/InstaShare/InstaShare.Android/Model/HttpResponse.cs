@@ -5,7 +5,7 @@ using System.Text;
 
 namespace InstaShare.Droid.Model
 {
-    public class HttpFileResponse
+    public class HttpResponse
     {
         public string StatusCode { get; set; }
 
@@ -146,7 +146,7 @@ namespace InstaShare.Droid.Model
                 end = length;
         }
 
-        public HttpFileResponse()
+        public HttpResponse()
         {
             Headers = new Dictionary<string, string>();
         }

@@ -2,7 +2,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace InstaShare.Styles {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     [XamlFilePath("Styles\\XhdpiDevicesStyle.xaml")]
     public partial class XhdpiDevicesStyle : global::Xamarin.Forms.ResourceDictionary {
         

@@ -5,7 +5,6 @@ using Xamarin.Forms;
 
 using Xamarin.Forms.Xaml;
 using InstaShare.ViewModels;
-using InstaShare.Controls;
 using InstaShare.Models;
 
 namespace InstaShare.Views

@@ -1,0 +1,7 @@
+namespace InstaShare.Services
+{
+    public interface IHttpClientService
+    {
+        bool isNextMedia();
+    }
+}

@@ -1,0 +1,9 @@
+namespace InstaShare.Services
+{
+    public interface IHttpService
+    {
+        void Listen();
+        void startHttpListener();
+        void stopHttpListener();
+    }
+}
