@@ -110,12 +110,12 @@ namespace InstaShare.Tests
         public void PlayMediaPlaysEveryStreamedFileInTurn()
         {
             string output = Phone.RunHost(Phone.NewStorage(), "1080x1920",
-                Connect.Concat(new[] { "tap clip1.mp4", "tap clip2.mp4", "tap Stream Media", "tap Play Media", "tap Phone B", "", "", "", "", "", "", "tap Close" }).ToArray());
+                Connect.Concat(new[] { "tap clip1.mp4", "tap clip2.mp4", "tap Stream Media", "tap Play Media", "tap Phone B", "", "", "tap Close" }).ToArray());
             string[] screens = Phone.Screens(output).ToArray();
             Assert.StartsWith("== MyMediaPlayer ==\nClose\nNext\nPrev", screens[8]);
             Assert.Contains("[video] played http://127.0.0.1:8088/file/0 (3000 bytes)", output);
             Assert.Contains("[video] played http://127.0.0.1:8088/file/1 (5000 bytes)", output);
-            Assert.StartsWith("== WifiDirectMenuButtons ==", screens[15]);
+            Assert.StartsWith("== WifiDirectMenuButtons ==", screens[11]);
         }
 
         [Fact]

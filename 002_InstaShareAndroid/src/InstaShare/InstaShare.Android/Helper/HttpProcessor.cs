@@ -25,8 +25,8 @@ namespace InstaShare.Droid.Helper
                 using (client)
                 using (Stream stream = client.GetStream())
                 {
-                    HttpRequest request;
-                    while ((request = HttpRequest.Read(stream)) != null)
+                    HttpRequest request = HttpRequest.Read(stream);
+                    if (request != null)
                     {
                         WriteResponse(stream, RouteRequest(request));
                     }
@@ -38,7 +38,7 @@ namespace InstaShare.Droid.Helper
             }
         }
 
-        public HttpResponse RouteRequest(HttpRequest request)
+        private HttpResponse RouteRequest(HttpRequest request)
         {
             Route route = routes.Find(r => r.Method == request.Method && Regex.IsMatch(request.Url, r.UrlRegex));
             if (route == null)
