@@ -18,7 +18,6 @@ for (int waited = 0; Xamarin.Forms.PhoneScreen.LoadedApplication == null; waited
     if (waited > 60000) { Console.Error.WriteLine("The app did not load."); Environment.Exit(1); }
     Thread.Sleep(100);
 }
-Thread.Sleep(3000); // the splash is over; the home page's view model loads for 3 s
 PrintWhenSettled();
 
 for (string line; (line = Console.ReadLine()) != null;)

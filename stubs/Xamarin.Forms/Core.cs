@@ -440,11 +440,12 @@ namespace Xamarin.Forms
             if (h == null) Console.WriteLine(line); else h(line);
         }
 
+        // LoadedApplication is set once the first page has been made and shown: the start is over.
         public static void Load(Application app)
         {
-            LoadedApplication = app;
             if (app.MainPage is Shell s) s.Show(s.Contents.First()); else ShowPage(app.MainPage);
             app.SendStart();
+            LoadedApplication = app;
         }
 
         internal static void ShowPage(Page page)

@@ -23,13 +23,10 @@ namespace InstaShare.Tests
         public Phone()
         {
             Environment.SetEnvironmentVariable("INSTASHARE_STORAGE", Storage);
-            bool homeShown = false;
             Android.App.PhoneScreen.Shown += Record;
             Xamarin.Forms.PhoneScreen.Shown += Record;
-            Xamarin.Forms.PhoneScreen.PageShown += page => homeShown = true;
             Android.App.Phone.Launch(typeof(InstaShare.Droid.SplashActivity).Assembly);
-            // the home page's view model checks the connection as it loads: the tests begin once it is shown
-            Assert.True(WaitFor(() => homeShown, 30000), "the app did not load");
+            Assert.True(WaitFor(() => Xamarin.Forms.PhoneScreen.LoadedApplication != null, 30000), "the app did not load");
         }
 
         void Record(string line)
