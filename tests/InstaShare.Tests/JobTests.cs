@@ -90,10 +90,10 @@ namespace InstaShare.Tests
         public void SendFilesWritesTheSelectedFileIntoTheReceiversFolder()
         {
             string storage = Phone.NewStorage();
-            string[] screens = Run(storage, Connect.Concat(new[] { "tap Receive Files", "tap clip1.mp4", "tap Send Files", "tap Phone B", "tap Receiver" }).ToArray());
-            Assert.StartsWith("== SelectConnectedDevice ==\nConnected Device List\n", screens[6]);
-            Assert.Contains("\nLast Status : Completed\nLast Sent clip1.mp4 at ", screens[7]);
-            Assert.Contains("\nLast Status : Completed\nLast Received clip1.mp4 at ", screens[8]);
+            string[] screens = Run(storage, Connect.Concat(new[] { "tap Receive Files", "tap Stop", "tap Receive Files", "tap clip1.mp4", "tap Send Files", "tap Phone B", "tap Receiver" }).ToArray());
+            Assert.StartsWith("== SelectConnectedDevice ==\nConnected Device List\n", screens[8]);
+            Assert.Contains("\nLast Status : Completed\nLast Sent clip1.mp4 at ", screens[9]);
+            Assert.Contains("\nLast Status : Completed\nLast Received clip1.mp4 at ", screens[10]);
             Assert.Equal(File.ReadAllBytes(Disk(storage, "Movies", "clip1.mp4")), File.ReadAllBytes(Disk(storage, "InstaShare", "clip1.mp4")));
         }
 

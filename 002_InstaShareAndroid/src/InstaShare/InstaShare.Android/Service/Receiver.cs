@@ -53,6 +53,7 @@ namespace InstaShare.Droid.Service
                 return;
             }
 
+            wifiFileReceiver.fileReceiverAction = "RUN";
             int iMaxFileBuffer = 5 * 1024 * 1024;
 
             IPEndPoint ipep = new IPEndPoint(IPAddress.Any, 8888);
