@@ -1,8 +1,10 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using AndroidHost;
 using InstaShare.Models;
+using Xamarin.Forms;
 using Xunit;
 
 namespace InstaShare.Tests
@@ -98,15 +100,25 @@ namespace InstaShare.Tests
         }
 
         [Fact]
+        public void ConnectStatusCheckDoesNotHoldTheScreen()
+        {
+            Page home = ((Shell)PhoneScreen.LoadedApplication.MainPage).CurrentPage;
+            Command check = (Command)home.BindingContext.GetType().GetProperty("ShowConnectStatus").GetValue(home.BindingContext);
+            Stopwatch watch = Stopwatch.StartNew();
+            check.Execute(null);
+            Assert.True(watch.ElapsedMilliseconds < 1000);
+        }
+
+        [Fact]
         public void TargetPathIsTheSetOneElseInstaShareOnTheInternalStorage()
         {
             global.Target_file_path = "/chosen/folder";
-            Assert.Equal("/chosen/folder", global.storageService.getTargetPath());
+            Assert.Equal("/chosen/folder", global.storageService.getTargetPath().Result);
 
             global.Target_file_path = null;
             global.internal_storage_path = null;
             string expected = Path.Combine(phone.Storage, "storage", "emulated", "0", "InstaShare");
-            Assert.Equal(expected, global.storageService.getTargetPath());
+            Assert.Equal(expected, global.storageService.getTargetPath().Result);
             Assert.True(Directory.Exists(expected));
         }
     }

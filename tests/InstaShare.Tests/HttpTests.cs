@@ -19,6 +19,7 @@ namespace InstaShare.Tests
         [InlineData(3000, "bytes=1000-", 1000, 2000)]
         [InlineData(3000, "bytes=5000-", 3000, 0)]
         [InlineData(10 * 1024 * 1024 + 5, null, 0, 10 * 1024 * 1024)]
+        [InlineData(10 * 1024 * 1024 + 5, "bytes=1-", 1, 10 * 1024 * 1024)]
         public void HeadersAndContentFollowTheAskedRange(int fileSize, string range, int start, int length)
         {
             string file = Phone.WriteFile(Path.Combine(Path.GetTempPath(), "instashare-range-" + Guid.NewGuid().ToString("N"), "video.mp4"), fileSize);

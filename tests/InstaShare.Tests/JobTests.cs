@@ -21,8 +21,9 @@ namespace InstaShare.Tests
         [InlineData("1440x2560")]
         public void StartShowsTheHomePageWithEachStyleDictionary(string display)
         {
-            string output = Phone.RunHost(Phone.NewStorage(), display);
-            string home = Phone.Screens(output)[0];
+            // the home page shows the connection 3 s after it is made: each empty line waits at least 0.6 s
+            string output = Phone.RunHost(Phone.NewStorage(), display, "", "", "", "", "", "");
+            string home = Phone.Screens(output).Last();
             Assert.StartsWith("== WifiDirectMenuButtons ==\n[menu] Home | Help and FAQ | About\nVideos\nImages\nAudio\n0\n", home);
             foreach (string text in new[] { "[Connect.png]", "[Disconnect.png]", "Send Files", "Receive Files", "Stream Media", "Play Media", "Is Connected :  No" })
                 Assert.Contains("\n" + text + "\n", home);

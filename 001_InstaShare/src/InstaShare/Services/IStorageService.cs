@@ -1,7 +1,9 @@
+using System.Threading.Tasks;
+
 namespace InstaShare.Services
 {
     public interface IStorageService
     {
-        string getTargetPath();
+        Task<string> getTargetPath();
     }
 }

@@ -30,7 +30,7 @@ namespace InstaShare.Droid.Service
             {
                 return Task.CompletedTask;
             }
-            string[] files = Directory.GetFiles(root, "*", SearchOption.AllDirectories);
+            string[] files = Directory.GetFiles(root, "*", new EnumerationOptions { RecurseSubdirectories = true, IgnoreInaccessible = true, AttributesToSkip = 0 });
             Array.Sort(files, StringComparer.Ordinal);
             foreach (string file in files)
             {

@@ -766,11 +766,22 @@ namespace InstaShare.Droid.Service
                         ErrorTitle = "Have some unknown problem in Socket.";
                         break;
                 }
+                Models.ErrorEventArgs args = new Models.ErrorEventArgs();
+                args.errorTitle = "Error";
+                args.errorMessage = ErrorTitle;
+                args.errorActionOptions = new string[] { "Ok" };
+                Sender.sender.wifiDirectActionErrorevent?.Invoke(this, args);
             }
-            catch (System.IO.IOException ioe)
+            catch (Exception ioe) when (ioe is System.IO.IOException || ioe is UnauthorizedAccessException)
             {
                 ErrorTitle = ioe.Message;
                 if (reader != null) { reader.Close(); }
+                if (sender != null) { sender.Close(); }
+                Models.ErrorEventArgs args = new Models.ErrorEventArgs();
+                args.errorTitle = "Error";
+                args.errorMessage = ErrorTitle;
+                args.errorActionOptions = new string[] { "Ok" };
+                Sender.sender.wifiDirectActionErrorevent?.Invoke(this, args);
             }
         }
     }

@@ -26,7 +26,7 @@ namespace InstaShare.Droid.Service
             
         }
 
-        public string getTargetPath()
+        public async Task<string> getTargetPath()
         {
             v_global= Global.getInstance();
             if (string.IsNullOrEmpty(v_global.Target_file_path))
@@ -34,7 +34,7 @@ namespace InstaShare.Droid.Service
                 string path = string.Empty;
                 if (string.IsNullOrEmpty(v_global.internal_storage_path))
                 {
-                    getAllStorageMountPoints();
+                    await getAllStorageMountPoints();
                     if (string.IsNullOrEmpty(v_global.sd_card_path))
                     {
                         path = v_global.internal_storage_path;
@@ -56,12 +56,12 @@ namespace InstaShare.Droid.Service
                     }
                 }
 
-                if (path != string.Empty && !Directory.Exists(System.IO.Path.Combine(path, "InstaShare")))
+                if (!string.IsNullOrEmpty(path) && !Directory.Exists(System.IO.Path.Combine(path, "InstaShare")))
                 {
                     Directory.CreateDirectory(System.IO.Path.Combine(path, "InstaShare"));
                 }
                 
-                return System.IO.Path.Combine(path, "InstaShare");
+                return string.IsNullOrEmpty(path) ? null : System.IO.Path.Combine(path, "InstaShare");
             }
             else
             {
@@ -69,7 +69,7 @@ namespace InstaShare.Droid.Service
             }
         }
 
-        public async void  getAllStorageMountPoints()
+        public async Task getAllStorageMountPoints()
         {
             v_global = Global.getInstance();
             System.Collections.Generic.List<string> mount_points = new System.Collections.Generic.List<string>();
@@ -111,14 +111,11 @@ namespace InstaShare.Droid.Service
                     "This action requires external storafge permission",
                     "Ok");
             }
-            else
+            AndroidX.Core.App.ActivityCompat.RequestPermissions(Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity, new string[]
             {
-                AndroidX.Core.App.ActivityCompat.RequestPermissions(Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity, new string[]
-                {
-                Manifest.Permission.WriteExternalStorage,
-                Manifest.Permission.ReadExternalStorage
-                }, RequestStorage);
-            }
+            Manifest.Permission.WriteExternalStorage,
+            Manifest.Permission.ReadExternalStorage
+            }, RequestStorage);
         }
 
         public static void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Android.Content.PM.Permission[] grantResults)

@@ -472,7 +472,7 @@ namespace InstaShare.ViewModels
         private async Task ExecuteShowConnectStatus()
         {
             v_global.wifi?.isConnected();
-            Thread.Sleep(3000);
+            await Task.Delay(3000);
             if(v_global.isConnected)
             {
                   isConnectedLabel = "Is Connected :  Yes";
@@ -535,7 +535,7 @@ namespace InstaShare.ViewModels
              }
              else
              {
-                 string Directory = v_global.storageService.getTargetPath();
+                 string Directory = await v_global.storageService.getTargetPath();
                  Xamarin.Essentials.Preferences.Set("InstaShare_Target_Dir", Directory);
                  v_global.Target_file_path = Xamarin.Essentials.Preferences.Get("InstaShare_Target_Dir", string.Empty);
                  

@@ -119,7 +119,7 @@ namespace InstaShare.ViewModels
 
             if (e.Media.Type == MediaAssetType.Image)
             {
-                this.VideoMediaAssets.Add(e.Media);
+                this.OnImageAssetLoadedAction(sender, e);
             }
 
         }

@@ -144,6 +144,8 @@ namespace InstaShare.Droid.Model
                 start = length;
             if (end < start || end > length)
                 end = length;
+            if (end - start > MAX_CONTENT_SIZE)
+                end = start + MAX_CONTENT_SIZE;
         }
 
         public HttpResponse()

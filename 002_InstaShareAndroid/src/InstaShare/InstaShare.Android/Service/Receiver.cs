@@ -203,7 +203,7 @@ namespace InstaShare.Droid.Service
                 iFileLength = BitConverter.ToInt32(file_data, 0);
                 int iFileNameLen = BitConverter.ToInt32(file_data, 4);
 
-                fileName = Encoding.ASCII.GetString(file_data, 8, iFileNameLen);
+                fileName = Path.GetFileName(Encoding.ASCII.GetString(file_data, 8, iFileNameLen));
                 int iByteReceived;
                 iByteOffset = 8 + iFileNameLen;
                 iByteReceived = iReceived - iByteOffset;
@@ -237,6 +237,11 @@ namespace InstaShare.Droid.Service
 
                     wifiFileReceiver.fileInTransit = true;
                     iReceived = client.Receive(file_data);
+                    if (iReceived == 0)
+                    {
+                        // the sender has gone before the whole file arrived
+                        throw new SocketException((int)SocketError.ConnectionReset);
+                    }
                     bw.Write(file_data, 0, iReceived);
                     iByteReceived = iByteReceived + iReceived;
                     Console.WriteLine("Data received {0}", iByteReceived);
@@ -416,6 +421,12 @@ namespace InstaShare.Droid.Service
                             break;
                         }
                 }
+                wifiFileReceiver.fileInTransit = false;
+                FileReceiverEventArgs fileReceiverEventArgs3 = new FileReceiverEventArgs();
+                fileReceiverEventArgs3.file_name = fileName;
+                fileReceiverEventArgs3.isReceiving = false;
+                fileReceiverEventArgs3.fileReceivingState = "Aborted";
+                WifiDirectService.wifiDirectService.RefreshReceivingProgressbar(fileReceiverEventArgs3);
             }
             catch (Exception)
             {
@@ -471,23 +482,22 @@ namespace InstaShare.Droid.Service
 
                 var headerString = Encoding.UTF8.GetString(header_size);
                 int FileLength =  Convert.ToInt32(headerString.Remove(headerString.IndexOf('X')));
-                int ReceiveCount = FileLength;
+                int ReceiveCount = Math.Min(iReceived - 12, FileLength);
+                Data = new byte[FileLength];
+                System.Array.Copy(file_data, 12, Data, 0, ReceiveCount);
+                TotalReceived = ReceiveCount;
                 while (TotalReceived < FileLength)
                 {
-                    if (Data.Length > ReceiveCount)
+                    ReceiveCount = client.Receive(Data, TotalReceived, FileLength - TotalReceived, SocketFlags.None);
+                    if (ReceiveCount == 0)
                     {
-                        System.Array.Copy(file_data, 12, Data, 0, ReceiveCount);
-                        Received += Encoding.UTF8.GetString(Data);
-                        TotalReceived += ReceiveCount;
+                        client.Close();
+                        return;
                     }
-                    else
-                    {
-                        System.Array.Copy(file_data, 12, Data, 0, Data.Length);
-                        Received += Encoding.UTF8.GetString(Data);
-                        TotalReceived += Data.Length;
-                    }
+                    TotalReceived += ReceiveCount;
                     Console.WriteLine("Bytes received = " + TotalReceived + " out of " + FileLength);
                 }
+                Received = Encoding.UTF8.GetString(Data, 0, FileLength);
 
                 client.Close();
 

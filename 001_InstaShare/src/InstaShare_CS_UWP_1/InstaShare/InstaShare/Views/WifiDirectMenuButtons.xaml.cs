@@ -61,7 +61,7 @@ namespace InstaShare.Views
                         bottomSheet.TranslateTo(bottomSheet.X, closestLock, 250, Easing.SpringIn);
                     else
                         bottomSheet.TranslateTo(bottomSheet.X, closestLock, 250, Easing.SpringOut);
-                    y = bottomSheet.TranslationY;
+                    y = closestLock;
                     break;
             }
         }
