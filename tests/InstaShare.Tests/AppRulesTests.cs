@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using AndroidHost;
 using InstaShare.Models;
 using Xamarin.Forms;
@@ -110,15 +111,15 @@ namespace InstaShare.Tests
         }
 
         [Fact]
-        public void TargetPathIsTheSetOneElseInstaShareOnTheInternalStorage()
+        public async Task TargetPathIsTheSetOneElseInstaShareOnTheInternalStorage()
         {
             global.Target_file_path = "/chosen/folder";
-            Assert.Equal("/chosen/folder", global.storageService.getTargetPath().Result);
+            Assert.Equal("/chosen/folder", await global.storageService.getTargetPath());
 
             global.Target_file_path = null;
             global.internal_storage_path = null;
             string expected = Path.Combine(phone.Storage, "storage", "emulated", "0", "InstaShare");
-            Assert.Equal(expected, global.storageService.getTargetPath().Result);
+            Assert.Equal(expected, await global.storageService.getTargetPath());
             Assert.True(Directory.Exists(expected));
         }
     }
