@@ -474,7 +474,7 @@ namespace InstaShare.Droid.Service
                 }
 
                 int TotalReceived = 0;
-                byte[] Data = new byte[iMaxFileBuffer];
+                byte[] Data;
                 string Received = string.Empty;
 
                 byte[] header_size = new byte[12];
