@@ -299,8 +299,8 @@ namespace InstaShare.Droid.Service
                     foreach (Models.WifiDirectDevice server in v_global.connected_devices)
                     {
                         if (device.DeviceName == server.DeviceName) continue;
-                        string newDeviceIp = device.DeviceMacAddress;
-                        string newDeviceMac = device.DeviceIpAddress;
+                        string newDeviceMac = device.DeviceMacAddress;
+                        string newDeviceIp = device.DeviceIpAddress;
                         string newDeviceName = device.DeviceName;
                         try
                         {
@@ -324,7 +324,7 @@ namespace InstaShare.Droid.Service
                                 return;
                             }
 
-                            string data = newDeviceName + ":" + newDeviceIp + ":" + newDeviceMac;
+                            string data = newDeviceName + ":" + newDeviceMac + ":" + newDeviceIp;
                             byte[] clientSendData = Encoding.UTF8.GetBytes(data);
                             byte[] clientSendDataSize = Encoding.UTF8.GetBytes(clientSendData.Length.ToString().PadRight(12, 'X'));
 
@@ -481,8 +481,8 @@ namespace InstaShare.Droid.Service
                     foreach (Models.WifiDirectDevice server in v_global.connected_devices)
                     {
                         if (device.DeviceName == server.DeviceName) continue;
-                        string newDeviceIp = device.DeviceMacAddress;
-                        string newDeviceMac = device.DeviceIpAddress;
+                        string newDeviceMac = device.DeviceMacAddress;
+                        string newDeviceIp = device.DeviceIpAddress;
                         string newDeviceName = device.DeviceName;
                         try
                         {
@@ -490,7 +490,7 @@ namespace InstaShare.Droid.Service
                             netstream = client.GetStream();
                             Console.WriteLine("Client Connected to server");
 
-                            string data = newDeviceName + ":" + newDeviceIp + ":" + newDeviceMac;
+                            string data = newDeviceName + ":" + newDeviceMac + ":" + newDeviceIp;
 
                             byte[] clientSendData = Encoding.UTF8.GetBytes(data);
                             byte[] clientSendDataSize = Encoding.UTF8.GetBytes(clientSendData.Length.ToString().PadRight(12, 'X'));

@@ -90,7 +90,7 @@ namespace InstaShare.Droid.Service
         Receiver wifiReceiver = new Receiver();
         Sender wifiSender = new Sender();
 
-        object myNetInfoLearnerLock = new object();
+        object myNetInfoListenerLock = new object();
 
         public WifiDirectService()
         {
@@ -212,7 +212,7 @@ namespace InstaShare.Droid.Service
 
         public void RefreshConnectionChanged(bool isOwner)
         {
-            lock (myNetInfoLearnerLock)
+            lock (myNetInfoListenerLock)
             {
                 if (v_global == null)
                 {

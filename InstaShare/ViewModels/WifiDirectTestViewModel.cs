@@ -81,25 +81,25 @@ namespace InstaShare.ViewModels
         {
             WifiDirectDeviceList.Clear();
             
-            foreach(WifiDirectDevice temp in e.PhoneDevices)
+            foreach(WifiDirectDevice device in e.PhoneDevices)
             {
-                bool isNewDevice = false;
+                bool isKnownDevice = false;
 
-                foreach(WifiDirectDevice tempglobal in v_global.scanned_devices)
+                foreach(WifiDirectDevice scannedDevice in v_global.scanned_devices)
                 {
-                    if(tempglobal.DeviceMacAddress == temp.DeviceMacAddress)
+                    if(scannedDevice.DeviceMacAddress == device.DeviceMacAddress)
                     {
-                        isNewDevice = true;
+                        isKnownDevice = true;
                     }
                 }
 
-                if (!isNewDevice)
+                if (!isKnownDevice)
                 {
-                    v_global.scanned_devices.Add(temp);
+                    v_global.scanned_devices.Add(device);
                 }
 
 
-                WifiDirectDeviceList.Add(temp);
+                WifiDirectDeviceList.Add(device);
             }
 
         }

@@ -22,17 +22,17 @@ namespace InstaShare.Views
         public DetailsSection()
         {
             InitializeComponent();
-            tabHeaders.Add(InfoTab);
-            tabHeaders.Add(CastTab);
-            tabHeaders.Add(NewsTab);
-            tabHeaders.Add(CriticsTab);
+            tabHeaders.Add(ConnectionTab);
+            tabHeaders.Add(ReceiverTab);
+            tabHeaders.Add(SenderTab);
+            tabHeaders.Add(StreamTab);
 
     
 
-            tabContents.Add(InfoContent);
-            tabContents.Add(CastContent);
-            tabContents.Add(NewsContent);
-            tabContents.Add(CriticsContent);
+            tabContents.Add(ConnectionContent);
+            tabContents.Add(ReceiverContent);
+            tabContents.Add(SenderContent);
+            tabContents.Add(StreamContent);
 
             detailSection = this;
 
@@ -46,11 +46,11 @@ namespace InstaShare.Views
             Label newTabSelected = tabHeaders[newTab];
 
             //graphic selection
-            Style styleSelected = (Style)Application.Current.Resources["TabLabel"];
-            Style styleUnselected = (Style)Application.Current.Resources["SelectedTabLabel"];
+            Style styleUnselected = (Style)Application.Current.Resources["TabLabel"];
+            Style styleSelected = (Style)Application.Current.Resources["SelectedTabLabel"];
 
-            tabHeaders[selectionIndex].Style = styleSelected;
-            newTabSelected.Style = styleUnselected;
+            tabHeaders[selectionIndex].Style = styleUnselected;
+            newTabSelected.Style = styleSelected;
 
             //hidde old tab by fedeing it and making it collapsed (no rendering)
             await tabContents[selectionIndex].FadeTo(0, 250);

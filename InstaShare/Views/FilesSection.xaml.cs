@@ -27,13 +27,13 @@ namespace InstaShare.Views
       
             InitializeComponent();
 
-            tabHeaders.Add(InfoTab);
-            tabHeaders.Add(CastTab);
-            tabHeaders.Add(NewsTab);
+            tabHeaders.Add(VideosTab);
+            tabHeaders.Add(ImagesTab);
+            tabHeaders.Add(AudioTab);
 
-            tabContents.Add(InfoContent);
-            tabContents.Add(CastContent);
-            tabContents.Add(NewsContent);
+            tabContents.Add(VideosContent);
+            tabContents.Add(ImagesContent);
+            tabContents.Add(AudioContent);
 
             fileSection = this;
 
