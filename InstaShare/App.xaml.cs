@@ -22,8 +22,7 @@ namespace InstaShare
 
         private void LoadStyles()
         {
-            var typeResolution = string.Empty;
-            typeResolution = getDeviceResolutionType();
+            var typeResolution = getDeviceResolutionType();
 
             if (typeResolution == "Xxxhdpi")
             {

@@ -48,7 +48,7 @@ namespace InstaShare.Droid.Model
                 //Range 요청 했다고 판단
                 if (request.Headers.ContainsKey("Range"))
                 {
-                    string range = ((string)request.Headers["Range"]).Replace("bytes=", "");
+                    string range = request.Headers["Range"].Replace("bytes=", "");
 
                     string[] _range = range.Split('-');
 
@@ -97,7 +97,7 @@ namespace InstaShare.Droid.Model
                 //Range 요청 했다고 판단
                 if (request.Headers.ContainsKey("Range"))
                 {
-                    string range = ((string)request.Headers["Range"]).Replace("bytes=", "");
+                    string range = request.Headers["Range"].Replace("bytes=", "");
 
                     string[] _range = range.Split('-');
 

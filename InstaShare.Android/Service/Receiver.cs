@@ -183,7 +183,7 @@ namespace InstaShare.Droid.Service
                 int iFileLength;
                 byte[] file_data = new Byte[iMaxFileBuffer];
                 wifiFileReceiver.fileInTransit = true;
-                targetPath = currentState = "Data Receiving";
+                currentState = "Data Receiving";
                 iReceived = client.Receive(file_data);
                 if (iReceived == 0)
                 {
@@ -222,7 +222,7 @@ namespace InstaShare.Droid.Service
                 fileReceiverEventArgs1.bytes_transferred = iByteReceived;
                 fileReceiverEventArgs1.isReceiving = true;
                 fileReceiverEventArgs1.fileReceivingState = "InProgress";
-                fileReceiverEventArgs1.progressValue = ((float)iByteReceived / (float)iFileLength);
+                fileReceiverEventArgs1.progressValue = ((float)iByteReceived / iFileLength);
                 WifiDirectService.wifiDirectService.RefreshReceivingProgressbar(fileReceiverEventArgs1);
 
                 while (iByteReceived < iFileLength)
@@ -250,7 +250,7 @@ namespace InstaShare.Droid.Service
                     fileReceiverEventArgs.bytes_transferred = iByteReceived;
                     fileReceiverEventArgs.isReceiving = true;
                     fileReceiverEventArgs.fileReceivingState = "InProgress";
-                    fileReceiverEventArgs.progressValue = ((float)iByteReceived / (float)iFileLength);
+                    fileReceiverEventArgs.progressValue = ((float)iByteReceived / iFileLength);
                     WifiDirectService.wifiDirectService.RefreshReceivingProgressbar(fileReceiverEventArgs);
                 }
 
@@ -258,11 +258,9 @@ namespace InstaShare.Droid.Service
                 bw.Close();
 
                 Console.WriteLine("Client data sending completed.\n\n");
-                targetPath = currentState = "Data Receiving Completed";
+                currentState = "Data Receiving Completed";
 
-                byte[] buff = new byte[256];
-
-                buff = Encoding.ASCII.GetBytes("SUCCESS");
+                byte[] buff = Encoding.ASCII.GetBytes("SUCCESS");
                 client.Send(buff);
                 client.Close();
                 wifiFileReceiver.fileInTransit = false;
@@ -271,7 +269,7 @@ namespace InstaShare.Droid.Service
                 fileReceiverEventArgs2.bytes_transferred = iByteReceived;
                 fileReceiverEventArgs2.isReceiving = false;
                 fileReceiverEventArgs2.fileReceivingState = "Completed";
-                fileReceiverEventArgs2.progressValue = ((float)iByteReceived / (float)iFileLength);
+                fileReceiverEventArgs2.progressValue = ((float)iByteReceived / iFileLength);
                 WifiDirectService.wifiDirectService.RefreshReceivingProgressbar(fileReceiverEventArgs2);
 
             }

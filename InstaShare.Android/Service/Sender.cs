@@ -108,9 +108,7 @@ namespace InstaShare.Droid.Service
 
             try
             {
-                System.Net.IPAddress[] _ipAddresses = new System.Net.IPAddress[1];
-                _ipAddresses[0] = System.Net.IPAddress.Parse(ServerIpAddress);
-                IPEndPoint remoteEndPoint = new IPEndPoint(_ipAddresses[0], 8910);
+                IPEndPoint remoteEndPoint = new IPEndPoint(System.Net.IPAddress.Parse(ServerIpAddress), 8910);
                 // Create a TCP/IP socket.
                 try
                 {
@@ -304,10 +302,7 @@ namespace InstaShare.Droid.Service
                         string newDeviceName = device.DeviceName;
                         try
                         {
-                            System.Net.IPAddress[] _ipAddresses = new System.Net.IPAddress[1];
-                            _ipAddresses[0] = System.Net.IPAddress.Parse(server.DeviceIpAddress);
-
-                            IPEndPoint remoteEndPoint = new IPEndPoint(_ipAddresses[0], 8910);
+                            IPEndPoint remoteEndPoint = new IPEndPoint(System.Net.IPAddress.Parse(server.DeviceIpAddress), 8910);
                             // Create a TCP/IP socket.
                             try
                             {
@@ -540,7 +535,6 @@ namespace InstaShare.Droid.Service
                 foreach (KeyValuePair<string, InstaShare.Models.MediaAsset> mediaAsset in v_global.SelectedMediaDict)
                 {
                     string srcPath = mediaAsset.Value.Path;
-                    System.Net.IPAddress[] _ipAddresses = new System.Net.IPAddress[1];
                     if (String.IsNullOrEmpty(v_global.selectedFileReceiverDevice.DeviceIpAddress))
                     {
                         Models.ErrorEventArgs args = new Models.ErrorEventArgs();
@@ -550,8 +544,7 @@ namespace InstaShare.Droid.Service
                         Sender.sender.wifiDirectActionErrorevent?.Invoke(this, args);
                         return;
                     }
-                    _ipAddresses[0] = System.Net.IPAddress.Parse(v_global.selectedFileReceiverDevice.DeviceIpAddress);
-                    IPEndPoint remoteEndPoint = new IPEndPoint(_ipAddresses[0], 8888);
+                    IPEndPoint remoteEndPoint = new IPEndPoint(System.Net.IPAddress.Parse(v_global.selectedFileReceiverDevice.DeviceIpAddress), 8888);
                     // Create a TCP/IP socket.
                     try
                     {
@@ -606,7 +599,7 @@ namespace InstaShare.Droid.Service
                     args1.file_name = file_name;
                     args1.fileSendingState = "InProgress";
                     args1.bytes_transferred = offset;
-                    args1.progressValue = (float)offset / (float)total_len;
+                    args1.progressValue = (float)offset / total_len;
                     WifiDirectService.wifiDirectService.RefreshSendingProgressbar(args1);
                     while (offset < reader.BaseStream.Length)
                     {
@@ -630,7 +623,7 @@ namespace InstaShare.Droid.Service
                         args.file_name = file_name;
                         args.fileSendingState = "InProgress";
                         args.bytes_transferred = offset;
-                        args.progressValue = (float)offset / (float)total_len;
+                        args.progressValue = (float)offset / total_len;
                         WifiDirectService.wifiDirectService.RefreshSendingProgressbar(args);
                         packet++;
                     }
@@ -649,7 +642,7 @@ namespace InstaShare.Droid.Service
                         args2.isSending = false;
                         args2.fileSendingState = "Completed";
                         args2.bytes_transferred = offset;
-                        args2.progressValue = (float)offset / (float)total_len;
+                        args2.progressValue = (float)offset / total_len;
                         WifiDirectService.wifiDirectService.RefreshSendingProgressbar(args2);
                     }
                 }

@@ -137,7 +137,7 @@ namespace InstaShare.Droid.Service
         {
             storagePermissionTcs = new TaskCompletionSource<bool>();
 
-            if ((int)ContextCompat.CheckSelfPermission(Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity, Manifest.Permission.WriteExternalStorage) != (int)Permission.Granted)
+            if (ContextCompat.CheckSelfPermission(Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity, Manifest.Permission.WriteExternalStorage) != Permission.Granted)
                 RequestMediaPermissions();
             else
                 storagePermissionTcs.TrySetResult(true);

@@ -77,7 +77,7 @@ namespace InstaShare.Views
 
         async void SelectedItems_Clicked(object sender,EventArgs e)
         {
-            await Rg.Plugins.Popup.Services.PopupNavigation.PushAsync((Rg.Plugins.Popup.Pages.PopupPage)v_global.selectedItemPopupPage);
+            await Rg.Plugins.Popup.Services.PopupNavigation.PushAsync(v_global.selectedItemPopupPage);
         }
     }
 }
