@@ -143,8 +143,8 @@ namespace Android.Net.Wifi.P2p
 
         public void RequestConnectionInfo(Channel channel, IConnectionInfoListener listener)
         {
-            Peer group = owner;
-            listener.OnConnectionInfoAvailable(new WifiP2pInfo { GroupFormed = group != null, GroupOwnerAddress = group == null ? null : new InetAddress(group.Ip) });
+            Peer groupOwner = owner;
+            listener.OnConnectionInfoAvailable(new WifiP2pInfo { GroupFormed = groupOwner != null, GroupOwnerAddress = groupOwner == null ? null : new InetAddress(groupOwner.Ip) });
         }
 
         public void RequestGroupInfo(Channel channel, IGroupInfoListener listener) =>
@@ -154,8 +154,7 @@ namespace Android.Net.Wifi.P2p
 
         internal static void Leave(IActionListener listener)
         {
-            Peer group = owner;
-            if (group == null) { listener?.OnFailure(WifiP2pFailureReason.Error); return; }
+            if (owner == null) { listener?.OnFailure(WifiP2pFailureReason.Error); return; }
             owner = null;
             listener?.OnSuccess();
             Connection(false);

@@ -57,8 +57,7 @@ namespace InstaShare.Tests
         [Fact]
         public void FindAndConnectJoinsThePeerAndTellsTheOwnerThisPhone()
         {
-            string output = Phone.RunHost(Phone.NewStorage(), "1080x1920", Connect.Concat(new[] { "tap clip1.mp4", "tap Send Files" }).ToArray());
-            string[] screens = Phone.Screens(output).ToArray();
+            string[] screens = Run(Phone.NewStorage(), Connect.Concat(new[] { "tap clip1.mp4", "tap Send Files" }).ToArray());
             Assert.StartsWith("== WifiDirectTestPage ==\nFind Peer and Connect\nFind Peer", screens[1]);
             Assert.Contains("[toast] Discovery Initiated", screens[1]);
             Assert.StartsWith("== WifiDirectTestPage ==\nFind Peer and Connect\nPhone B\nFind Peer", screens[2]);
@@ -132,8 +131,7 @@ namespace InstaShare.Tests
         [Fact]
         public void AboutOpensTheWebsiteAndThePolicies()
         {
-            string output = Phone.RunHost(Phone.NewStorage(), "1080x1920", "tap About", "tap Learn more", "tap Privacy Policy ", "back", "tap Terms and Conditions ");
-            string[] screens = Phone.Screens(output).ToArray();
+            string[] screens = Run(Phone.NewStorage(), "tap About", "tap Learn more", "tap Privacy Policy ", "back", "tap Terms and Conditions ");
             Assert.Contains("\nStart Sharing Now\nInstaShare is a application", screens[1]);
             Assert.Contains("[browser] https://www.prirador.com", screens[1]);
             Assert.StartsWith("== PrivacyPolicy ==", screens[3]);
