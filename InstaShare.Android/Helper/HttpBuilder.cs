@@ -7,29 +7,25 @@ namespace InstaShare.Droid.Helper
     {
         public static HttpResponse InternalServerError()
         {
-            String socketErrorContent = "Internal Server Error";
-
             return new HttpResponse()
             {
                 ReasonPhrase = "InternalServerError",
 
                 StatusCode = "500",
 
-                ContentAsUTF8 = socketErrorContent
+                ContentAsUTF8 = "Internal Server Error"
             };
         }
 
         public static HttpResponse NotFound()
         {
-            String notFoundErrorContent = "Page Not Found";
-
             return new HttpResponse()
             {
                 ReasonPhrase = "NotFound",
 
                 StatusCode = "404",
 
-                ContentAsUTF8 = notFoundErrorContent
+                ContentAsUTF8 = "Page Not Found"
             };
         }
     }

@@ -172,8 +172,6 @@ namespace InstaShare.Droid.Service
             string targetPath = "";
             try
             {
-                lastState = "";
-                currentState = "";
                 client = (Socket)clientObject;
                 bool bConnected = true;
 
@@ -445,8 +443,6 @@ namespace InstaShare.Droid.Service
             string targetPath = "";
             try
             {
-                lastState = "";
-                currentState = "";
                 client = (Socket)clientObject;
                 bool bConnected = true;
                 Console.WriteLine("New connection estublished. Socket {0}", client.GetHashCode());

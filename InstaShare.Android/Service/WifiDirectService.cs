@@ -342,9 +342,7 @@ namespace InstaShare.Droid.Service
                         var mac = intf.GetHardwareAddress();
                         if (mac == null) return "";
 
-                        var res = BitConverter.ToString(mac);
-
-                        return res;
+                        return BitConverter.ToString(mac);
                     }
                 }
             }
@@ -358,13 +356,11 @@ namespace InstaShare.Droid.Service
         public string getIPAddress()
         {
             IPAddress[] host;
-            string ip_addrs;
 
             host = Dns.GetHostAddresses(Dns.GetHostName());
             if (host != null && host[0] != null)
             {
-                ip_addrs = host[0].ToString();
-                return ip_addrs;
+                return host[0].ToString();
             }
 
             return null;

@@ -535,8 +535,7 @@ namespace InstaShare.ViewModels
              }
              else
              {
-                 string Directory = await v_global.storageService.getTargetPath();
-                 Xamarin.Essentials.Preferences.Set("InstaShare_Target_Dir", Directory);
+                 Xamarin.Essentials.Preferences.Set("InstaShare_Target_Dir", await v_global.storageService.getTargetPath());
                  v_global.Target_file_path = Xamarin.Essentials.Preferences.Get("InstaShare_Target_Dir", string.Empty);
                  
             }   

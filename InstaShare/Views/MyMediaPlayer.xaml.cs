@@ -20,7 +20,7 @@ namespace InstaShare.Views
 
             var globalVar = Global.getInstance();
             globalVar.currentMediaIndex = 0;
-            String mediaUri = "http://" + globalVar.selectedVideoStreamingDevice.DeviceIpAddress + ":8088/file/" + 0;
+            String mediaUri = "http://" + globalVar.selectedVideoStreamingDevice.DeviceIpAddress + ":8088/file/" + globalVar.currentMediaIndex;
             UriVideoSource track = new UriVideoSource { Uri = mediaUri };
             videoPlayer.Source = track;
         }

@@ -99,9 +99,7 @@ namespace InstaShare.Views
                 }
             }
 
-            double z = lockStates[closestLockDistanceIndex];
-
-            return getProportionCoordinate(z);
+            return getProportionCoordinate(lockStates[closestLockDistanceIndex]);
         }
 
 
