@@ -583,13 +583,13 @@ namespace InstaShare.Droid.Service
                     byte[] fileSize = BitConverter.GetBytes((int)reader.BaseStream.Length);
                     byte[] fileNameLen = BitConverter.GetBytes(file_name.Length);
                     //Convert the filename to Bytes
-                    byte[] fileName1 = Encoding.ASCII.GetBytes(file_name);
+                    byte[] fileNameBytes = Encoding.ASCII.GetBytes(file_name);
 
-                    byte[] bytesForRemoteServer = new byte[4 + 4 + fileName1.Length + clientSendDataInOneTime.Length];
+                    byte[] bytesForRemoteServer = new byte[4 + 4 + fileNameBytes.Length + clientSendDataInOneTime.Length];
                     fileSize.CopyTo(bytesForRemoteServer, 0);
                     fileNameLen.CopyTo(bytesForRemoteServer, 4);
-                    fileName1.CopyTo(bytesForRemoteServer, 8);
-                    clientSendDataInOneTime.CopyTo(bytesForRemoteServer, 4 + 4 + fileName1.Length);
+                    fileNameBytes.CopyTo(bytesForRemoteServer, 8);
+                    clientSendDataInOneTime.CopyTo(bytesForRemoteServer, 4 + 4 + fileNameBytes.Length);
                     sender.Send(bytesForRemoteServer);
 
                     int packet = 1;
@@ -629,12 +629,12 @@ namespace InstaShare.Droid.Service
                     }
                     reader.Close();
                     fs.Close();
-                    byte[] buffer_rpd = new byte[256];
-                    int length_rpd = sender.Receive(buffer_rpd);
+                    byte[] replyBuffer = new byte[256];
+                    int replyLength = sender.Receive(replyBuffer);
                     sender.Shutdown(SocketShutdown.Both);
                     sender.Close();
 
-                    if (Encoding.ASCII.GetString(buffer_rpd, 0, length_rpd) == "SUCCESS")
+                    if (Encoding.ASCII.GetString(replyBuffer, 0, replyLength) == "SUCCESS")
                     {
                         StatusMessage = "Data Sending Completed";
                         Models.FileSendingEventArgs args2 = new Models.FileSendingEventArgs();

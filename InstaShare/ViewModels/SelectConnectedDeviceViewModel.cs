@@ -8,9 +8,9 @@ namespace InstaShare.ViewModels
     public class SelectConnectedDeviceViewModel : BaseViewModel
     {
         Global v_global;
-        string _label1Text;
+        string _deviceListMessage;
         public ObservableCollection<WifiDirectDevice> ConnectedDeviceList { get; }
-        public string Label1Text { get => _label1Text;  set => SetProperty(ref _label1Text, value); }
+        public string DeviceListMessage { get => _deviceListMessage;  set => SetProperty(ref _deviceListMessage, value); }
 
         public SelectConnectedDeviceViewModel()
         {
@@ -18,11 +18,11 @@ namespace InstaShare.ViewModels
 
             if( (v_global.connected_devices.Count) > 0 )
             {
-                this.Label1Text = "Please Select Device ";
+                this.DeviceListMessage = "Please Select Device ";
             }
             else
             {
-                this.Label1Text = "No Device Connected";
+                this.DeviceListMessage = "No Device Connected";
             }
              
 
