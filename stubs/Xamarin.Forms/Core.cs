@@ -408,7 +408,6 @@ namespace Xamarin.Forms
     {
         static readonly double[] sizes = { 14, 10, 14, 17, 22, 16, 96, 24, 16, 12 };
         public static double GetNamedSize(NamedSize size, Type targetElementType) => sizes[(int)size];
-        public static void BeginInvokeOnMainThread(Action action) => action();
     }
 
     public static class ViewExtensions
