@@ -28,7 +28,7 @@ namespace InstaShare.ViewModels
         Global v_global;
         public FilesSectionViewModel()
         {
-            Global v_global = Global.getInstance();
+            v_global = Global.getInstance();
 
             ItemTappedCommand = new Command<MediaAsset>(OnItemTapped);
             this.VideoMediaAssets = new ObservableCollection<MediaAsset>();

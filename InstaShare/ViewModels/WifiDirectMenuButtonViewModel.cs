@@ -273,6 +273,7 @@ namespace InstaShare.ViewModels
             }
             else
             {
+                ReceiverStatus = "Receiver Status : Running ";
                 isReceiverStopButtonVisible = true;    
             }
             fileReceivingInProgress = "File in transit : No";
@@ -716,6 +717,7 @@ namespace InstaShare.ViewModels
                 e.errorMessage = "Please select only files with extension .mp4,.avi,.aov,.mpeg";
                 e.errorActionOptions = new string[]{"Ok"};
                 wifiDirectMenuButtonViewModel.wifiDirectActionErrorevent?.Invoke(this, e);
+                global.files_list = new List<string>();
                 return;
                         
                     }

@@ -123,10 +123,10 @@ namespace InstaShare.ViewModels
             deviceList = null;
             WifiDirectDeviceList.Clear();
             IsBusy = true;
-            v_global.wifi.DiscoveringPeers();
 
             try
             {
+                await v_global.wifi.DiscoveringPeers();
             }
             catch (Exception)
             {

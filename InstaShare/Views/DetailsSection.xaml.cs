@@ -44,22 +44,23 @@ namespace InstaShare.Views
                 return;
 
             Label newTabSelected = tabHeaders[newTab];
+            int lastTab = selectionIndex;
+            selectionIndex = newTab;
 
             //graphic selection
             Style styleUnselected = (Style)Application.Current.Resources["TabLabel"];
             Style styleSelected = (Style)Application.Current.Resources["SelectedTabLabel"];
 
-            tabHeaders[selectionIndex].Style = styleUnselected;
+            tabHeaders[lastTab].Style = styleUnselected;
             newTabSelected.Style = styleSelected;
 
             //hidde old tab by fedeing it and making it collapsed (no rendering)
-            await tabContents[selectionIndex].FadeTo(0, 250);
-            tabContents[selectionIndex].IsVisible = false;
+            await tabContents[lastTab].FadeTo(0, 250);
+            tabContents[lastTab].IsVisible = false;
 
             //show new tab by fading it and making it visible
             tabContents[newTab].IsVisible = true;
             tabContents[newTab].FadeTo(1, 250);
-            selectionIndex = newTab;
 
         }
 

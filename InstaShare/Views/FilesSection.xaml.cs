@@ -47,21 +47,21 @@ namespace InstaShare.Views
             if (newTab == selectionIndex) return;
 
             var newHeader = tabHeaders[newTab];
+            var lastTab = selectionIndex;
+            selectionIndex = newTab;
 
             var headerStyle = (Style)Xamarin.Forms.Application.Current.Resources["FileSectionHeaderTabLabel"];
             var selectedHeaderStyle = (Style)Xamarin.Forms.Application.Current.Resources["FileSectionHeaderSelectedTabLabel"];
 
             // hide current tab header
-            tabHeaders[selectionIndex].Style = headerStyle;
+            tabHeaders[lastTab].Style = headerStyle;
             newHeader.Style = selectedHeaderStyle;
 
             // switch tab content visibility
-            await tabContents[selectionIndex].FadeTo(0, 250);
-            tabContents[selectionIndex].IsVisible = false;
+            await tabContents[lastTab].FadeTo(0, 250);
+            tabContents[lastTab].IsVisible = false;
             tabContents[newTab].IsVisible = true;
             tabContents[newTab].FadeTo(1, 250);
-
-            selectionIndex = newTab;
         }
 
         async void TapGestureRecognizer_Tapped(object sender, EventArgs e)
