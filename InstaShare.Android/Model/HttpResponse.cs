@@ -52,9 +52,9 @@ namespace InstaShare.Droid.Model
 
                     string[] _range = range.Split('-');
 
-                    req_start = int.Parse(_range[0]);
-                    if (_range.Length > 1 && _range[1].Trim().Length > 0)
-                        int.TryParse(_range[1], out req_end);
+                    req_start = _range[0].Length > 0 ? int.Parse(_range[0]) : (int)stream.Length - int.Parse(_range[1]);
+                    if (_range[0].Length > 0 && _range.Length > 1 && _range[1].Trim().Length > 0 && int.TryParse(_range[1], out req_end))
+                        req_end++;
 
                     if (req_end == -1)
                         req_end = (int)stream.Length;
@@ -101,9 +101,9 @@ namespace InstaShare.Droid.Model
 
                     string[] _range = range.Split('-');
 
-                    req_start = int.Parse(_range[0]);
-                    if (_range.Length > 1 && _range[1].Trim().Length > 0)
-                        int.TryParse(_range[1], out req_end);
+                    req_start = _range[0].Length > 0 ? int.Parse(_range[0]) : (int)stream.Length - int.Parse(_range[1]);
+                    if (_range[0].Length > 0 && _range.Length > 1 && _range[1].Trim().Length > 0 && int.TryParse(_range[1], out req_end))
+                        req_end++;
 
                     if (req_end == -1)
                         req_end = (int)stream.Length;

@@ -76,6 +76,7 @@ namespace InstaShare.Droid.Service
                 Socket client = newsock.Accept();
                 if (wifiFileReceiver.fileReceiverAction == "STOP")
                 {
+                    client.Close();
                     global.isListenerStarted = false;
                     break;
                 }
@@ -152,6 +153,7 @@ namespace InstaShare.Droid.Service
                         receiverStateEventArgs.isWarning = false;
                         wifiReceiverStateChangedEvent?.Invoke(this, receiverStateEventArgs);
                     }
+                    newsock.Close();
                 }
                 catch (Exception)
                 {
@@ -194,6 +196,7 @@ namespace InstaShare.Droid.Service
                     string strData = Encoding.ASCII.GetString(file_data);
                     if (strData.Substring(0, iReceived) == "END")
                     {
+                        client.Close();
                         wifiFileReceiver.fileInTransit = false;
                         return;
                     }
@@ -201,7 +204,7 @@ namespace InstaShare.Droid.Service
                 iFileLength = BitConverter.ToInt32(file_data, 0);
                 int iFileNameLen = BitConverter.ToInt32(file_data, 4);
 
-                fileName = Path.GetFileName(Encoding.ASCII.GetString(file_data, 8, iFileNameLen));
+                fileName = Path.GetFileName(Encoding.UTF8.GetString(file_data, 8, iFileNameLen));
                 int iByteReceived;
                 iByteOffset = 8 + iFileNameLen;
                 iByteReceived = iReceived - iByteOffset;
@@ -428,6 +431,14 @@ namespace InstaShare.Droid.Service
             {
                 if (bw != null)
                     bw.Close();
+                if (client != null)
+                    client.Close();
+                wifiFileReceiver.fileInTransit = false;
+                FileReceiverEventArgs fileReceiverEventArgs4 = new FileReceiverEventArgs();
+                fileReceiverEventArgs4.file_name = fileName;
+                fileReceiverEventArgs4.isReceiving = false;
+                fileReceiverEventArgs4.fileReceivingState = "Aborted";
+                WifiDirectService.wifiDirectService.RefreshReceivingProgressbar(fileReceiverEventArgs4);
             }
         }
         
@@ -463,6 +474,7 @@ namespace InstaShare.Droid.Service
                     string strData = Encoding.ASCII.GetString(file_data);
                     if (strData.Substring(0, iReceived) == "END")
                     {
+                        client.Close();
                         return;
                     }
                 }
@@ -828,15 +840,17 @@ namespace InstaShare.Droid.Service
                         {
                             if (file_data.Length > ReceiveCount)
                             {
-                                networkStream.Read(file_data, 0, ReceiveCount);
-                                Received += Encoding.UTF8.GetString(file_data);
-                                TotalReceived += ReceiveCount;
+                                int bytesRead = networkStream.Read(file_data, 0, ReceiveCount);
+                                if (bytesRead == 0) break;
+                                Received += Encoding.UTF8.GetString(file_data, 0, bytesRead);
+                                TotalReceived += bytesRead;
                             }
                             else
                             {
-                                networkStream.Read(file_data, 0, file_data.Length);
-                                Received += Encoding.UTF8.GetString(file_data);
-                                TotalReceived += file_data.Length;
+                                int bytesRead = networkStream.Read(file_data, 0, file_data.Length);
+                                if (bytesRead == 0) break;
+                                Received += Encoding.UTF8.GetString(file_data, 0, bytesRead);
+                                TotalReceived += bytesRead;
                             }
                             Console.WriteLine("Bytes received = " + TotalReceived.ToString() + " out of " + FileLength.ToString());
                         }
@@ -886,6 +900,7 @@ namespace InstaShare.Droid.Service
                                 {
                                     deviceInfo.DeviceName = macDetails[0];
                                     deviceInfo.DeviceIpAddress = remoteSenderIp;
+                                    deviceInfo.DeviceMacAddress = clientMac;
                                 }
                                 else
                                 {

@@ -117,6 +117,7 @@ namespace InstaShare.Droid.Service
                 }
                 catch (Exception e)
                 {
+                    if (sender != null) { sender.Close(); }
                     Models.ErrorEventArgs args = new Models.ErrorEventArgs();
                     args.errorTitle = "Error";
                     args.errorMessage = "Network Info Receiver is not ready. Please ask your owner to check.";
@@ -160,6 +161,7 @@ namespace InstaShare.Droid.Service
             }
             catch (SocketException e)
             {
+                if (sender != null) { sender.Close(); }
                 switch (e.SocketErrorCode)
                 {
                     case SocketError.AccessDenied:
@@ -270,6 +272,11 @@ namespace InstaShare.Droid.Service
                         ErrorTitle = "Have some unknown problem in Socket.";
                         break;
                 }
+                Models.ErrorEventArgs args = new Models.ErrorEventArgs();
+                args.errorTitle = "Error";
+                args.errorMessage = ErrorTitle;
+                args.errorActionOptions = new string[] { "Ok" };
+                Sender.sender.wifiDirectActionErrorevent?.Invoke(this, args);
             }
         }
 
@@ -311,12 +318,13 @@ namespace InstaShare.Droid.Service
                             }
                             catch (Exception e)
                             {
+                                if (sender != null) { sender.Close(); }
                                 Models.ErrorEventArgs args = new Models.ErrorEventArgs();
                                 args.errorTitle = "Error";
                                 args.errorMessage = "Network Info Receiver is not ready. Please ask your owner to check.";
                                 args.errorActionOptions = new string[] { "Ok" };
                                 Sender.sender.wifiDirectActionErrorevent?.Invoke(this, args);
-                                return;
+                                continue;
                             }
 
                             string data = newDeviceName + ":" + newDeviceMac + ":" + newDeviceIp;
@@ -334,6 +342,7 @@ namespace InstaShare.Droid.Service
                         }
                         catch (SocketException e)
                         {
+                            if (sender != null) { sender.Close(); }
                             switch (e.SocketErrorCode)
                             {
                                 case SocketError.AccessDenied:
@@ -444,6 +453,11 @@ namespace InstaShare.Droid.Service
                                     ErrorTitle = "Have some unknown problem in Socket.";
                                     break;
                             }
+                            Models.ErrorEventArgs args = new Models.ErrorEventArgs();
+                            args.errorTitle = "Error";
+                            args.errorMessage = ErrorTitle;
+                            args.errorActionOptions = new string[] { "Ok" };
+                            Sender.sender.wifiDirectActionErrorevent?.Invoke(this, args);
                         }
                     }
                 }
@@ -553,6 +567,7 @@ namespace InstaShare.Droid.Service
                     }
                     catch (Exception e)
                     {
+                        if (sender != null) { sender.Close(); }
                         Models.ErrorEventArgs args = new Models.ErrorEventArgs();
                         args.errorTitle = "Error";
                         args.errorMessage = "Receiver is not ready. Please ask your receiver to click on Receive Button to start receiver";
@@ -581,9 +596,9 @@ namespace InstaShare.Droid.Service
                     string file_name = System.IO.Path.GetFileName(srcPath);
 
                     byte[] fileSize = BitConverter.GetBytes((int)reader.BaseStream.Length);
-                    byte[] fileNameLen = BitConverter.GetBytes(file_name.Length);
+                    byte[] fileNameLen = BitConverter.GetBytes(Encoding.UTF8.GetByteCount(file_name));
                     //Convert the filename to Bytes
-                    byte[] fileNameBytes = Encoding.ASCII.GetBytes(file_name);
+                    byte[] fileNameBytes = Encoding.UTF8.GetBytes(file_name);
 
                     byte[] bytesForRemoteServer = new byte[4 + 4 + fileNameBytes.Length + clientSendDataInOneTime.Length];
                     fileSize.CopyTo(bytesForRemoteServer, 0);
@@ -649,6 +664,8 @@ namespace InstaShare.Droid.Service
             }
             catch (SocketException e)
             {
+                if (reader != null) { reader.Close(); }
+                if (sender != null) { sender.Close(); }
                 switch (e.SocketErrorCode)
                 {
                     case SocketError.AccessDenied:
